@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class NetherPool : IPooler<Enemy>
+{
+    public UNLEASH_MONSTER_TYPE monsterType;
+}
