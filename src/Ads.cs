@@ -57,3 +57,5 @@ public class Ads : Singleton<Ads>
         }
     }
 }
+
+public delegate void AdsDelegate(int result);

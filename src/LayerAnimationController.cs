@@ -53,3 +53,10 @@ public class LayerAnimationController : IAnimationController
         }
     }
 }
+
+public delegate void AnimationDelegate();
+
+/// <summary>
+/// An animator layer index.
+/// </summary>
+public enum ANIM_LAYER { INTRO, OUTRO }

@@ -77,3 +77,8 @@ public class MessageBox : SingletonObject<MessageBox>
         ok.onClick.AddListener(OnYesButton);
     }
 }
+
+/// <summary>
+/// The value indexes MessageBox.headers; NO_HEADER selects none of them.
+/// </summary>
+public enum MSG_TYPE { NO_HEADER = -1, LUCKY, UNLEASH }

@@ -12,3 +12,5 @@ public class MonsterAnimationController : IAnimationController
         anim.SetTrigger("resetMask");
     }
 }
+
+public enum MONSTER_LAYER { }

@@ -92,3 +92,5 @@ public static class ScoreManager
         bottles             = 0;
     }
 }
+
+public delegate void ScoreDelegate(int value);

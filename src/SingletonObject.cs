@@ -41,3 +41,5 @@ public abstract class SingletonObject<T> : MonoBehaviour where T : MonoBehaviour
             _instance = null;
     }
 }
+
+public abstract class Singleton<T> : SingletonObject<T> where T : MonoBehaviour { }

@@ -251,3 +251,17 @@ public class UnleashManager : SingletonObject<UnleashManager>
         return output;
     }
 }
+
+public enum UNLEASH_MONSTER_TYPE
+{
+    DEFAULT,
+    MONSTER_PER_WAVE,
+    BASE_SPEED,
+    SPEED_INCR,
+    RANDOM_MONSTER_CHANCE,
+    ERROR_SPEED,
+    BASE_SCORE,
+    SCORE_INCR_PER_WAVE,
+    COMBO_MULTIPLIER,
+    MONSTER_SCALE
+}
