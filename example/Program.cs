@@ -19,8 +19,7 @@ public static class Player
         var button = Object.FindObjectsOfType<Button>().Where(b => b.enabled && b.name == name).ElementAtOrDefault(n - 1);
         if (button == null)
             return false;
-        button.onClick.Invoke();
-        Host.Step();
+        Host.Step(button.onClick.Invoke);
         return true;
     }
 

@@ -137,13 +137,14 @@ public static class Scene
         gm.mbs = new UnityStandardAssets.ImageEffects.MotionBlur[0];
 
         var players = Add<PlayerManager>("Players", null);
-        players.netherPlayer = Sprite("Nether Player", players.transform);
+        players.netherPlayer = Sprite("Nether Player", players.transform, -9.1f);
         players.netherPlayerAnim = Animate(players.netherPlayer);
-        players.peacefulPlayer = Sprite("Peaceful Player", players.transform);
+        players.peacefulPlayer = Sprite("Peaceful Player", players.transform, -9.1f);
         players.peacefulPlayerAnim = Animate(players.peacefulPlayer);
         players.peacefulHandsAnim = Animate(Sprite("Creepy Hands", players.transform, -8.5f, -2.5f));
         players.potionCap = Sprite("Potion", players.transform, -8, 0.5f);
         players.potionFill = Add<Image>("Potion Fill", players.potionCap.transform);
+        players.potionFill.fillAmount = 0;
         players.waveCleared = Label<Text>("Waves Cleared", players.transform, "0");
         gm.playerManager = players;
 

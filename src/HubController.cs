@@ -53,9 +53,13 @@ public class HubController : SingletonObject<HubController> {
         if (!canClick)
             return;
 
+        hasPopup = true;
         if (TipController.Instance != null)
         {
             PlayAudio(AUDIOCLIP.BUTTON);
+
+            TipController.Instance.animManager.OnEnd += OnClosePage;
+            TipController.Instance.animManager.OnStartEnd += OnStartClosePage;
         }
     }
 

@@ -136,8 +136,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1, pitch = 1;
 
-        public void Play() { Console.WriteLine("♪ " + clip?.name + " (volume " + volume + ", pitch " + pitch + ")"); }
-        public void PlayOneShot(AudioClip clip) { Console.WriteLine("♪ " + clip?.name + " (volume " + volume + ", pitch " + pitch + ")"); }
+        public void Play() { Console.WriteLine("♪ " + clip?.name + " (volume " + volume.ToString("0.##") + ", pitch " + pitch.ToString("0.##") + ")"); }
+        public void PlayOneShot(AudioClip clip) { Console.WriteLine("♪ " + clip?.name + " (volume " + volume.ToString("0.##") + ", pitch " + pitch.ToString("0.##") + ")"); }
     }
 
     public class ParticleSystem : Component { }

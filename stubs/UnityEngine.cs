@@ -82,7 +82,8 @@ namespace UnityEngine
         /// <summary>Registers an asset for Resources.Load under the name.</summary>
         public static void AddResource(string name, Object asset) { resources[name] = asset; }
 
-        public static void Step()
+        /// <summary>One frame; the UI's event, such as a click, comes after the frame's Starts, as the engine's event system does.</summary>
+        public static void Step(Action ui = null)
         {
             time += FrameTime;
             foreach (var t in timers.Where(t => t.at <= time + 1e-6).ToList())
@@ -115,6 +116,8 @@ namespace UnityEngine
                         Send(b, "Start");
                     }
             }
+            if (ui != null)
+                Guard(ui);
             foreach (var name in new[] { "FixedUpdate", "Update" })
                 foreach (var b in behaviours.Where(Live).ToList())
                     if (Live(b))

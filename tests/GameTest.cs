@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
 {
     readonly TextWriter console = Console.Out;
     readonly StringWriter output = new StringWriter();
+    readonly int exceptions = Host.Exceptions;
 
     protected GameTest()
     {
@@ -22,6 +23,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         ScoreManager.Reset();
         Advertisement.result = ShowResult.Finished;
+        ((System.Collections.IList)typeof(Social).GetField("scores", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         typeof(HubController).GetField("isNewGame", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
         typeof(HubController).GetField("lastHighScore", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
         Scene.Load();
@@ -30,7 +32,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
-        Assert.Equal(0, Host.Exceptions);
+        Assert.Equal(exceptions, Host.Exceptions);
     }
 
     /// <summary>What the game printed since the last call.</summary>
