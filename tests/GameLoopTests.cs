@@ -114,17 +114,28 @@ public class GameLoopTests : GameTest
     [Fact]
     public void WavesGrowAndSpeedUp()
     {
+        PlayerPrefs.SetInt("monster tier" + (int)UNLEASH_MONSTER_TYPE.SCORE_INCR_PER_WAVE, 1);
         StartGame();
         PlayFor(3);
         foreach (var monster in Monsters)
             Assert.Contains(Twins, t => t.transform.position.x == monster.transform.position.x && t.transform.position.y == -monster.transform.position.y);
-        PlayFor(60);
+        var seen = new System.Collections.Generic.List<Netherspawn>();
+        for (int i = 0; i < 600 && !Game.newSpeedAnimator.gameObject.activeSelf; i++)
+        {
+            seen.AddRange(Monsters.Except(seen));
+            PlayFor(0.1f);
+        }
+        Assert.Contains("SPEED UP!", Player.Look());
+        Assert.Equal(10f / 9, Find<BGMSpeeder>().GetComponent<AudioSource>().pitch, 3);
         var log = Printed();
         Assert.Contains("Spawning : 3 columns", log);
         Assert.Contains("Spawning : 4 columns", log);
         Assert.Contains("Spawning : 5 columns", log);
-        Assert.Contains("♪ speedUp", log);
-        Assert.Equal(10f / 9, Find<BGMSpeeder>().GetComponent<AudioSource>().pitch, 3);
+        Assert.Contains("RANDOM SPAWNed", log);
+        Assert.Equal(new[] { 0.79f, 2.5f, 4.21f }, seen.Where(m => !m.isRandomEnemy).Select(m => (float)System.Math.Round(m.transform.position.y, 2)).Distinct().OrderBy(y => y));
+        Assert.Contains(seen, m => m.name == "Netherspawn Tidal(Clone)" && m.tier == 1);
+        Assert.Contains(seen, m => m.name == "Netherspawn(Clone)");
+        Assert.All(seen.Where(m => m.name == "Netherspawn(Clone)"), m => Assert.Equal(0, m.tier));
         Assert.True(Game.isPlaying);
     }
 
@@ -271,5 +282,34 @@ public class GameLoopTests : GameTest
         Assert.Equal(0.144f, Monsters[0].transform.localScale.x, 4);
         Hit(Twins.First(t => t.transform.position.x < 2));
         Assert.Equal("12", Game.scoreText.text);
+    }
+
+    [Fact]
+    public void EachUpgradeScalesItsSetting()
+    {
+        foreach (var type in new[] { UNLEASH_MONSTER_TYPE.BASE_SPEED, UNLEASH_MONSTER_TYPE.SPEED_INCR, UNLEASH_MONSTER_TYPE.RANDOM_MONSTER_CHANCE, UNLEASH_MONSTER_TYPE.SCORE_INCR_PER_WAVE, UNLEASH_MONSTER_TYPE.COMBO_MULTIPLIER })
+            PlayerPrefs.SetInt("monster tier" + (int)type, 0);
+        StartGame();
+        Player.Wait(2.1f);
+        Assert.Contains("time across = 11", Printed());
+        Assert.Equal(-0.09f, Settings.TimeTakenReductionBase, 4);
+        Assert.Equal(0.25f, Settings.RandomMonsterChance, 4);
+        Game.HitOne(2, Vector3.zero);
+        Game.HitOne(2, Vector3.zero);
+        Assert.Equal((22 + 27).ToString(), Game.scoreText.text);
+
+        var monster = Monsters[0];
+        System.Func<float> jump = () =>
+        {
+            float x = monster.transform.position.x;
+            Player.Tap(0, 0);
+            Player.Wait(0.2f);
+            return x - monster.transform.position.x;
+        };
+        float full = jump();
+        PlayerPrefs.SetInt("monster tier" + (int)UNLEASH_MONSTER_TYPE.ERROR_SPEED, 0);
+        float shorter = jump();
+        float step = 0.22f * 18.28f / 11;
+        Assert.Equal(0.8f, (shorter - step) / (full - step), 2);
     }
 }
