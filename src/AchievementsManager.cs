@@ -19,7 +19,7 @@ public class AchievementsManager : Singleton<AchievementsManager>
     string unleashTwoID;
     string unleashThreeID;
 
-    void Start()
+    void Awake()
     {
         tutorialID = "ACHIEVEMENT_ID_TUTORIAL";
         comboOneID = "ACHIEVEMENT_ID_COMBO_1";

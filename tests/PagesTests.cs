@@ -258,19 +258,20 @@ public class PagesTests : GameTest
     public void AchievementsReportOnlyWhenReached()
     {
         Game.UM.IncreaseSpiritBottles(100);
-        StartGame();
-        PlayFor(25);
-        var log = Printed();
-        Assert.Contains("Not enough to unlock achievement.", log);
-        Assert.Contains("Social: achievement ACHIEVEMENT_ID_TUTORIAL 100", log);
-        Assert.DoesNotContain("ACHIEVEMENT_ID_SCORE_1", log);
-
+        OpenHub();
         foreach (var type in new[] { UNLEASH_MONSTER_TYPE.BASE_SCORE, UNLEASH_MONSTER_TYPE.BASE_SCORE, UNLEASH_MONSTER_TYPE.BASE_SCORE })
             Game.UM.UnleashMonster(type);
-        log = Printed();
+        var log = Printed();
         Assert.Contains("Social: achievement ACHIEVEMENT_ID_UNLEASH_1 100", log);
         Assert.Contains("Social: achievement ACHIEVEMENT_ID_UNLEASH_2 100", log);
         Assert.DoesNotContain("ACHIEVEMENT_ID_UNLEASH_3", log);
+
+        StartGame();
+        PlayFor(25);
+        log = Printed();
+        Assert.Contains("Not enough to unlock achievement.", log);
+        Assert.Contains("Social: achievement ACHIEVEMENT_ID_TUTORIAL 100", log);
+        Assert.DoesNotContain("ACHIEVEMENT_ID_SCORE_1", log);
         ScoreManager.AddScore(5000);
         Assert.Contains("Social: achievement ACHIEVEMENT_ID_SCORE_1 100", Printed());
     }
