@@ -39,7 +39,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
     }
 
@@ -94,7 +93,6 @@ namespace UnityEngine
         /// <summary>The controller's part: a parameter's setting, as "state=1", or a trigger's name, leads to the state named.</summary>
         public Dictionary<string, string> states = new Dictionary<string, string>();
         readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-        readonly Dictionary<int, float> weights = new Dictionary<int, float>();
         int current;
 
         public static int StringToHash(string name)
@@ -109,8 +107,8 @@ namespace UnityEngine
         }
 
         public int GetInteger(string name) { return integers.TryGetValue(name, out var v) ? v : 0; }
-        public float GetLayerWeight(int layer) { return weights.TryGetValue(layer, out var w) ? w : 0; }
-        public void SetLayerWeight(int layer, float weight) { weights[layer] = weight; }
+        /// <summary>A layer only changes what is drawn, and nothing is drawn here.</summary>
+        public void SetLayerWeight(int layer, float weight) { }
 
         public void SetInteger(string name, int value)
         {
@@ -142,8 +140,6 @@ namespace UnityEngine
 
     public class ParticleSystem : Component { }
 
-    public class Sprite : Object { }
-
     public class Renderer : Component
     {
         public bool enabled = true;
@@ -151,7 +147,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -212,7 +207,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite;
         public float fillAmount = 1;
     }
 

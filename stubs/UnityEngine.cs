@@ -485,8 +485,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -585,7 +583,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentTransform; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
@@ -634,10 +632,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
 
     public class YieldInstruction { }
 
@@ -670,7 +665,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Host.FrameTime; } }
-        public static float time { get { return (float)Host.time; } }
         public static float timeSinceLevelLoad { get { return (float)(Host.time - Host.levelStart); } }
     }
 
