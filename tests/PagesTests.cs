@@ -19,6 +19,12 @@ public class PagesTests : GameTest
     {
         StartGame();
         Player.Wait(3.5f);
+        return TapNextRandomTwin();
+    }
+
+    /// <summary>Spawns a random pair as a wave's end does and taps its twin; returns the type it carries.</summary>
+    static UnleashMonster TapNextRandomTwin()
+    {
         Game.spawnManager.SpawnRandom();
         Player.Wait(0.1f);
         var twin = Twins.First(t => t.isRandomEnemy);
@@ -63,9 +69,7 @@ public class PagesTests : GameTest
         Player.Wait(0.1f);
         Assert.False(Game.isGettingRandomMonster);
 
-        Game.spawnManager.SpawnRandom();
-        Player.Wait(0.1f);
-        Hit(Twins.First(t => t.isRandomEnemy));
+        TapNextRandomTwin();
         Assert.True(Game.isGettingRandomMonster);
         Player.Click("no");
         Player.Wait(0.1f);
@@ -86,17 +90,13 @@ public class PagesTests : GameTest
         Assert.False(Advertisement.isShowing);
 
         Game.UM.UnlockAll();
-        Game.spawnManager.SpawnRandom();
-        Player.Wait(0.1f);
-        Hit(Twins.First(t => t.isRandomEnemy));
+        TapNextRandomTwin();
         Assert.Equal("This message is only for true fans of pq. THANK YOU!!!", Box.msg.text);
         Player.Click("ok");
         Player.Wait(0.1f);
 
         PlayerPrefs.SetInt("HasSupportedUs", 0);
-        Game.spawnManager.SpawnRandom();
-        Player.Wait(0.1f);
-        Hit(Twins.First(t => t.isRandomEnemy));
+        TapNextRandomTwin();
         Assert.StartsWith("Wow, you have unlocked everything!", Box.msg.text);
         Player.Click("yes");
         Player.Wait(0.1f);
