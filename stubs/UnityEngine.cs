@@ -300,17 +300,14 @@ namespace UnityEngine
                     return;
                 if (c is MonoBehaviour b)
                 {
-                    Disable(b);
                     b.destroyed = true;
-                    foreach (var r in routines.Where(r => r.owner == b))
-                        r.done = true;
+                    Disable(b);
                     if (b.awoken)
                         Send(b, "OnDestroy");
                     behaviours.Remove(b);
                 }
                 c.destroyed = true;
-                if (!(c is Transform))
-                    c.gameObject.components.Remove(c);
+                c.gameObject.components.Remove(c);
             }
             else
                 o.destroyed = true;
