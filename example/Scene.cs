@@ -122,6 +122,9 @@ public static class Scene
             prefab = (Netherspawn)monsterPrefabs[i + 1],
         }).ToArray();
 
+        Add<AchievementsManager>("AchievementsManager", null);
+        Add<LeaderboardManager>("LeaderboardManager", null);
+
         var bgm = Add<BGMSpeeder>("BGM", null);
         bgm.gameObject.AddComponent<AudioSource>().clip = Clip("bgm");
 
@@ -205,7 +208,7 @@ public static class Scene
         monster.haloGlow = Add<ParticleSystem>("Halo Glow", go.transform);
         monster.leftEye = Add<ParticleSystem>("Left Eye", go.transform);
         monster.rightEye = Add<ParticleSystem>("Right Eye", go.transform);
-        monster.randomParticle = Sprite("Random Glow", go.transform);
+        monster.randomParticle = Sprite("Random Glow", go.transform, 0, 0, false);
         go.AddComponent<CircleCollider2D>().radius = 5;
         go.AddComponent<MonsterAnimationController>().anim = anim;
         return Host.Prefab(monster);
@@ -291,7 +294,5 @@ public static class Scene
         Resource(Make("IAP")).AddComponent<IAP>();
         Resource(Make("Ads")).AddComponent<Ads>();
         Resource(Make("SoundGuy")).AddComponent<SoundGuy>();
-        Resource(Make("AchievementsManager")).AddComponent<AchievementsManager>();
-        Resource(Make("LeaderboardManager")).AddComponent<LeaderboardManager>();
     }
 }

@@ -19,7 +19,7 @@ public class AchievementsManager : Singleton<AchievementsManager>
     string unleashTwoID;
     string unleashThreeID;
 
-    void Awake()
+    void Start()
     {
         tutorialID = "ACHIEVEMENT_ID_TUTORIAL";
         comboOneID = "ACHIEVEMENT_ID_COMBO_1";

@@ -11,13 +11,13 @@ public class LTBezierPath
 {
     readonly Vector3[] points;
 
-    /// <summary>One cubic segment: start, two shaping points, end.</summary>
+    /// <summary>One cubic segment, in LeanTween's order: start, the end's control, the start's control, end.</summary>
     public LTBezierPath(Vector3[] points) { this.points = points; }
 
     public Vector3 point(float t)
     {
         float u = 1 - t;
-        return points[0] * (u * u * u) + points[1] * (3 * u * u * t) + points[2] * (3 * u * t * t) + points[3] * (t * t * t);
+        return points[0] * (u * u * u) + points[2] * (3 * u * u * t) + points[1] * (3 * u * t * t) + points[3] * (t * t * t);
     }
 }
 

@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
         ScoreManager.Reset();
         Advertisement.result = ShowResult.Finished;
         ((System.Collections.IList)typeof(Social).GetField("scores", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        Social.localUser.GetType().GetProperty("authenticated").SetValue(Social.localUser, false);
         typeof(HubController).GetField("isNewGame", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
         typeof(HubController).GetField("lastHighScore", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
         Scene.Load();

@@ -211,17 +211,14 @@ public class PagesTests : GameTest
     [Fact]
     public void LeaderboardShowsTheScoresThatLossesReported()
     {
-        OpenHub();
-        Assert.True(Player.Click("leaderboard"));
-        Assert.Contains("Leaderboard ANDROID_LEADERBOARD_ID: no scores", Printed());
         StartGame();
         PlayFor(8);
         var score = Game.scoreText.text;
         Player.Wait(20);
         Assert.False(Game.isPlaying);
+        Assert.Contains("Reported score successfully", Printed());
         Player.Wait(1);
-        Printed();
-        Player.Click("leaderboard");
+        Assert.True(Player.Click("leaderboard"));
         Assert.Contains("Leaderboard ANDROID_LEADERBOARD_ID: " + score, Printed());
     }
 
@@ -265,6 +262,7 @@ public class PagesTests : GameTest
         Assert.Contains("Social: achievement ACHIEVEMENT_ID_UNLEASH_1 100", log);
         Assert.Contains("Social: achievement ACHIEVEMENT_ID_UNLEASH_2 100", log);
         Assert.DoesNotContain("ACHIEVEMENT_ID_UNLEASH_3", log);
+        Assert.DoesNotContain("Failed to unlock achievement", log);
 
         StartGame();
         PlayFor(25);
@@ -274,5 +272,6 @@ public class PagesTests : GameTest
         Assert.DoesNotContain("ACHIEVEMENT_ID_SCORE_1", log);
         ScoreManager.AddScore(5000);
         Assert.Contains("Social: achievement ACHIEVEMENT_ID_SCORE_1 100", Printed());
+        Assert.DoesNotContain("Failed to unlock achievement", log);
     }
 }
