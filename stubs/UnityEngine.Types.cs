@@ -207,7 +207,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        float fill = 1;
+        [SerializeField] float fill = 1;
 
         /// <summary>Kept within 0..1, as Unity keeps it.</summary>
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp(value, 0, 1); } }
