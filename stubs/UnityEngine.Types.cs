@@ -66,7 +66,7 @@ namespace UnityEngine
     {
         public float orthographicSize = 5;
 
-        public static Camera main { get { return Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault(c => c.enabled); } }
+        public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled); } }
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -134,7 +134,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1, pitch = 1;
 
-        public void Play() { Console.WriteLine("♪ " + clip?.name + " (volume " + volume.ToString("0.##") + ", pitch " + pitch.ToString("0.##") + ")"); }
+        public void Play() { PlayOneShot(clip); }
         public void PlayOneShot(AudioClip clip) { Console.WriteLine("♪ " + clip?.name + " (volume " + volume.ToString("0.##") + ", pitch " + pitch.ToString("0.##") + ")"); }
     }
 
