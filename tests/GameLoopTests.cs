@@ -11,7 +11,7 @@ public class GameLoopTests : GameTest
     static float Wait(System.Func<bool> condition, float limit = 30)
     {
         float t = 0;
-        for (; !condition() && t < limit; t += 0.02f)
+        for (; !condition() && t < limit; t += Host.FrameTime)
             Host.Step();
         Assert.True(condition());
         return t;

@@ -124,7 +124,7 @@ public class PagesTests : GameTest
         Assert.All(items, i => Assert.Equal(1, i.box.color.a));
 
         Assert.True(Player.Click("buy", 6));
-        Assert.Equal("Unleash Greedy I ?", Find<MessageBox>().msg.text);
+        Assert.Equal("Unleash Greedy I ?", Box.msg.text);
         int pools = Game.netherPool.transform.childCount;
         Assert.True(Player.Click("yes"));
         Player.Wait(0.1f);
@@ -139,12 +139,12 @@ public class PagesTests : GameTest
 
         Assert.True(Player.Click("buy", 1));
         Player.Wait(0.1f);
-        Assert.Null(Find<MessageBox>());
+        Assert.Null(Box);
         Player.Escape();
         Player.Wait(0.1f);
         Assert.Null(Find<ChestController>());
         Player.Escape();
-        Assert.Equal("Exit?", Find<MessageBox>().msg.text);
+        Assert.Equal("Exit?", Box.msg.text);
     }
 
     [Fact]
@@ -178,7 +178,7 @@ public class PagesTests : GameTest
         Player.Escape();
         Player.Wait(0.1f);
         Assert.DoesNotContain(Object.FindObjectsOfType<Text>(), t => t.name == label);
-        Assert.Null(Find<MessageBox>());
+        Assert.Null(Box);
     }
 
     [Fact]
