@@ -44,8 +44,8 @@ public class Ads : Singleton<Ads>
         }
     }
     /// <summary>
-    /// When the rewarded placement is not ready nothing is shown and OnResult never fires, so
-    /// subscribers stay attached until a later ad completes.
+    /// When the rewarded placement is not ready nothing is shown, and OnResult hears a failure on
+    /// the next frame, once the message box that asked for the ad has closed.
     /// </summary>
     public void ShowRewardedAd()
     {
@@ -55,6 +55,14 @@ public class Ads : Singleton<Ads>
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show(placementId, options);
         }
+        else
+        {
+            Invoke("HandleNotReady", 0f);
+        }
+    }
+    void HandleNotReady()
+    {
+        HandleShowResult(ShowResult.Failed);
     }
 }
 

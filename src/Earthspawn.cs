@@ -82,8 +82,6 @@ public class Earthspawn : Enemy
                                 MessageBox.Instance.Init(MSG_TYPE.LUCKY, "Sorry, we weren't able to unleash " + spooqName + " " + tierName + ".", () => { GameManager.Instance.isGettingRandomMonster = false; });
                             }
                         };
-                        // If the placement is not ready no result arrives, so
-                        // isGettingRandomMonster remains true.
                         Ads.Instance.ShowRewardedAd();
                     },
                     () => { GameManager.Instance.isGettingRandomMonster = false; }

@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         ScoreManager.Reset();
         Advertisement.result = ShowResult.Finished;
+        Advertisement.ready = true;
         ((System.Collections.IList)typeof(Social).GetField("scores", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         Social.localUser.GetType().GetProperty("authenticated").SetValue(Social.localUser, false);
         typeof(HubController).GetField("isNewGame", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);

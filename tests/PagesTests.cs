@@ -57,7 +57,7 @@ public class PagesTests : GameTest
     }
 
     [Fact]
-    public void RandomTwinSaysSorryForASkippedAdAndNoClearsTheWait()
+    public void RandomTwinSaysSorryForASkippedOrUnreadyAdAndNoClearsTheWait()
     {
         Advertisement.result = ShowResult.Skipped;
         var type = TapRandomTwin();
@@ -75,6 +75,15 @@ public class PagesTests : GameTest
         Player.Wait(0.1f);
         Assert.False(Game.isGettingRandomMonster);
         Assert.False(Advertisement.isShowing);
+
+        Advertisement.ready = false;
+        type = TapNextRandomTwin();
+        Player.Click("yes");
+        Player.Wait(0.2f);
+        Assert.Equal("Sorry, we weren't able to unleash " + type.typeDescription + " I.", Box.msg.text);
+        Player.Click("ok");
+        Player.Wait(0.1f);
+        Assert.False(Game.isGettingRandomMonster);
     }
 
     [Fact]
