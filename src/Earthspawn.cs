@@ -108,7 +108,7 @@ public class Earthspawn : Enemy
         }
 
         // Hit effects use the Netherspawn's position, because this object's own sprite is hidden.
-        GameManager.Instance.HitOne(waveNum, nether.transform.position);
+        GameManager.Instance.HitOne(waveNum, nether.transform.position, isRandomEnemy);
         Despawn();
     }
 

@@ -59,7 +59,7 @@ public class GameManager : MonoBehaviour {
     private int wavesCleared;
     private int combo;
     private int monstersToClear;
-    private int monstersToClearStorage;
+    private System.Collections.Generic.Queue<int> monstersToClearStorage = new System.Collections.Generic.Queue<int>();
     private bool monstersToClearFlag;
     private GAME_STATE state;
     private int numNetherspawnNear;
@@ -145,7 +145,7 @@ public class GameManager : MonoBehaviour {
         numNetherspawnNear = 0;
         wavesCleared = 0;
         monstersToClear = 0;
-        monstersToClearStorage = 0;
+        monstersToClearStorage.Clear();
         monstersToClearFlag = false;
         isPaused = false;
         UpdateUi();
@@ -167,7 +167,7 @@ public class GameManager : MonoBehaviour {
         newWaveAnimator.SetTrigger("Out");
         Singleton<SoundGuy>.Instance.Play(nextWave, 2f);
         // A new wave can start spawning before the player clears the previous one; its count is
-        // parked in monstersToClearStorage until HitOne brings monstersToClear to zero, so the
+        // queued in monstersToClearStorage until HitOne brings monstersToClear to zero, so the
         // counter always tracks one wave at a time.
         if (monstersToClear == 0) {
             monstersToClear = monstersSpawned;
@@ -175,10 +175,8 @@ public class GameManager : MonoBehaviour {
         }
         else
         {
-            // Only one pending count is held; a third wave spawning before the first is cleared
-            // overwrites the stored count of the second.
             monstersToClearFlag = true;
-            monstersToClearStorage = monstersSpawned;
+            monstersToClearStorage.Enqueue(monstersSpawned);
         }
     }
 
@@ -347,7 +345,7 @@ public class GameManager : MonoBehaviour {
         Singleton<SoundGuy>.Instance.Play(pauseSound);
     }
 
-    public void HitOne(int waveNum, Vector3 worldPosition)
+    public void HitOne(int waveNum, Vector3 worldPosition, bool isRandomEnemy = false)
     {
         combo++;
         float comboBonus = 0f;
@@ -383,6 +381,9 @@ public class GameManager : MonoBehaviour {
         UpdateUi();
         ScoreManager.AddScore(gainedScore);
 
+        // A random pair is not counted in any wave, so its hit leaves the clear counter alone.
+        if (isRandomEnemy)
+            return;
         // The clear counter is decremented per hit regardless of which wave the monster came from.
         monstersToClear--;
         if (monstersToClear == 0) {
@@ -391,8 +392,8 @@ public class GameManager : MonoBehaviour {
 
             playerManager.FlagNewWaveAnim(wavesCleared);
             if (monstersToClearFlag) {
-                monstersToClear = monstersToClearStorage;
-                monstersToClearFlag = false;
+                monstersToClear = monstersToClearStorage.Dequeue();
+                monstersToClearFlag = monstersToClearStorage.Count > 0;
                 playerManager.SetMaxMonsters(monstersToClear);
             }
 

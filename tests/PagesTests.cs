@@ -87,6 +87,15 @@ public class PagesTests : GameTest
     }
 
     [Fact]
+    public void RandomTwinLeavesTheWavesClearedCountAlone()
+    {
+        TapRandomTwin();
+        Player.Click("no");
+        PlayFor(40);
+        Assert.Equal(3, Printed().Split('\n').Count(l => l.Contains("Player cleared a wave!!")));
+    }
+
+    [Fact]
     public void RandomTwinIsFreeForSupportersAndThanksWhenAllIsUnlocked()
     {
         GameManager.HasSupportedUs = true;
