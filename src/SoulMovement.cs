@@ -37,6 +37,8 @@ public class SoulMovement : MonoBehaviour
 
     private void Move(bool bugged = false)
     {
+        // A soul flies on one tween at a time, so its path completes once.
+        LeanTween.cancel(gameObject);
         if (bugged)
             LeanTween.move(gameObject, destination, 0.6f).setOnComplete(OnCompletePath).setEaseOutCirc();
         else

@@ -90,6 +90,7 @@ public static class LeanTween
 
     public static bool isTweening(int id) { return tweens.Any(d => d.id == id); }
     public static void cancel(int id) { tweens.RemoveAll(d => d.id == id); }
+    public static void cancel(GameObject gameObject) { tweens.RemoveAll(d => d.target == gameObject); }
 
     internal static void Clear() { tweens.Clear(); }
 

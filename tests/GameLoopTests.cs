@@ -159,6 +159,21 @@ public class GameLoopTests : GameTest
     }
 
     [Fact]
+    public void AnEscapedRandomPairsSoulFillsThePotionOnce()
+    {
+        StartGame();
+        Wait(() => Twins.Any(t => t.transform.position.x < 2));
+        var hit = Twins.Where(t => t.transform.position.x < 2).ToList();
+        hit.ForEach(Hit);
+        Player.Wait(1.5f);
+        float fill = Game.playerManager.potionFill.fillAmount;
+        Game.spawnManager.SpawnRandom();
+        Wait(() => !Twins.Any(t => t.isRandomEnemy));
+        Player.Wait(1.1f);
+        Assert.Equal(fill * (hit.Count + 1) / hit.Count, Game.playerManager.potionFill.fillAmount, 3);
+    }
+
+    [Fact]
     public void HitScoreAddsTheWaveAndComboBonuses()
     {
         StartGame();
