@@ -82,14 +82,14 @@ public class ChestItemDisplay : MonoBehaviour
 
     void GrabMonsterPrefab(int arrayIndex)
     {
-        // isUpdated starts true and is never cleared here, so every Init hides the old children
+        // isUpdated starts true and is never cleared here, so every Init destroys the old children
         // and instantiates a fresh monster under the holder.
         if (monsterObj == null || isUpdated)
         {
             if (AllMonsters[arrayIndex].prefab != null)
             {
                 for (int i = 0; i < holder.childCount; i++)
-                    holder.GetChild(i).gameObject.SetActive(false);
+                    Destroy(holder.GetChild(i).gameObject);
 
                 var instance = Instantiate(AllMonsters[arrayIndex].prefab, holder);
                 instance.transform.localScale = Vector3.one;
@@ -173,9 +173,7 @@ public class ChestItemDisplay : MonoBehaviour
         arrayIndex = Mathf.Clamp(arrayIndex, 0, AllMonsters.Length - 1);
 
         monster = AllMonsters[arrayIndex];
-        // currTier still holds the value from the previous call at this point, because
-        // GrabUpdatedValues refreshes it only further down.
-        bool isActive = currTier < 2 && CanBuy;
+        bool isActive = UnleashManager.Instance.GetMonsterTierByType(monster.type) < 2 && CanBuy;
 
         if (isUpdated)
         {
