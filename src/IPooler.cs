@@ -49,7 +49,9 @@ public abstract class IPooler<T> : MonoBehaviour where T : MonoBehaviour
 
     void Start()
     {
-        Reset();
+        // A pool that its maker has already filled keeps its objects.
+        if (pool == null)
+            Reset();
         IsReady = true;
     }
 }
