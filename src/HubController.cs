@@ -31,7 +31,7 @@ public class HubController : SingletonObject<HubController> {
     private static bool isNewGame            = true;
     private bool isClicked                   = false;
     private bool hasPopup                    = false;
-    private static int lastHighScore         = 0;
+    private static int lastHighScore         = -1;
     private bool canClick;
 
     public AudioClip playClip;
@@ -240,9 +240,9 @@ public class HubController : SingletonObject<HubController> {
 
     void CheckHighscore()
     {
-        // Zero is treated as not yet recorded, so the first visit adopts the stored high score and
+        // A negative value is not yet recorded, so the first visit adopts the stored high score and
         // shows no new-record effect.
-        if (lastHighScore == 0) {
+        if (lastHighScore < 0) {
             lastHighScore = ScoreManager.HighScore;
         }
 

@@ -27,7 +27,7 @@ public abstract class GameTest : IDisposable
         ((System.Collections.IList)typeof(Social).GetField("scores", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         Social.localUser.GetType().GetProperty("authenticated").SetValue(Social.localUser, false);
         typeof(HubController).GetField("isNewGame", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
-        typeof(HubController).GetField("lastHighScore", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+        typeof(HubController).GetField("lastHighScore", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, -1);
         Scene.Load();
     }
 
