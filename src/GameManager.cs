@@ -456,14 +456,14 @@ public class GameManager : MonoBehaviour {
             comboText.text = "COMBO " + combo;
             // The animator combo tier goes up one step every 5 hits, capped at 5. For example,
             // combo 2 gives tier 1, and combo 12 gives tier 3.
-            int monstersKilledX5 = (combo / 5) + 1;
-            if (monstersKilledX5 > 5) {
-                monstersKilledX5 = 5;
+            int comboTier = (combo / 5) + 1;
+            if (comboTier > 5) {
+                comboTier = 5;
             }
             // Toggling the object off and on restarts the combo animation on every hit.
             comboAnim.gameObject.SetActive(false);
             comboAnim.gameObject.SetActive(true);
-            comboAnim.SetInteger(COMBO_STATE, monstersKilledX5);
+            comboAnim.SetInteger(COMBO_STATE, comboTier);
         }
         else
         {

@@ -8,7 +8,7 @@ public class LayerAnimationController : IAnimationController
     public event AnimationDelegate OnEnd;
     public event AnimationDelegate OnStartEnd;
 
-    private const string INT = "state";
+    private const string STATE = "state";
     public static int END_HASH = Animator.StringToHash("end");
     public static int IDLE_HASH = Animator.StringToHash("idle");
 
@@ -33,14 +33,14 @@ public class LayerAnimationController : IAnimationController
 
     public void Despawn()
     {
-        anim.SetInteger(INT, 2);
+        anim.SetInteger(STATE, 2);
         StartCoroutine(WaitForEnd());
     }
 
     private IEnumerator Start()
     {
         anim.SetLayerWeight((int)layer, 1f);
-        anim.SetInteger(INT, 1);
+        anim.SetInteger(STATE, 1);
 
         yield return new WaitUntil(() =>
         {

@@ -21,7 +21,7 @@ public class Netherspawn : Enemy
     private int finishedHash = Animator.StringToHash("Finished");
     private const string RESPAWN_TRIGGER    = "respawnTrigger";
     private const string DIE_TRIGGER        = "dieTrigger";
-    private const string RESET_MARK_TRIGGER = "resetMask";
+    private const string RESET_MASK_TRIGGER = "resetMask";
     private const string TIER               = "Tier";
 
     protected void Start()
@@ -36,7 +36,7 @@ public class Netherspawn : Enemy
         portalTriggerFlag = false;
         isActive = true;
         anim = GetComponent<Animator>();
-        anim.SetTrigger(RESET_MARK_TRIGGER);
+        anim.SetTrigger(RESET_MASK_TRIGGER);
         anim.SetTrigger(RESPAWN_TRIGGER);
     }
 
@@ -55,9 +55,9 @@ public class Netherspawn : Enemy
     public void SetClone(Earthspawn clone)
     {
         earth = clone;
-        int tierAnimLength = tier + 1;
-        tierAnimLength = Mathf.Clamp(tierAnimLength, 1, 3);
-        anim.SetInteger(TIER, tierAnimLength);
+        int animTier = tier + 1;
+        animTier = Mathf.Clamp(animTier, 1, 3);
+        anim.SetInteger(TIER, animTier);
         anim.SetLayerWeight(enemyType + 1, 1f);
     }
 

@@ -149,9 +149,9 @@ public class SpawnManager : MonoBehaviour
         if (currTime - prevTime >= interval) {
 
             prevTime = currTime;
-            List<Column> curtWave = GetCurrentWave();
-            Column c = curtWave[0];
-            curtWave.RemoveAt(0);
+            List<Column> currentWave = GetCurrentWave();
+            Column c = currentWave[0];
+            currentWave.RemoveAt(0);
             SpawnColumn(c);
             count += 1;
 

@@ -16,15 +16,15 @@ public class SpawnPoint : MonoBehaviour
         if (topSide)
         {
             if(isRandom) {
-                int[] temp = GameManager.Instance.UM.GetRandomMonsterIndexAndTier();
+                int[] indexAndTier = GameManager.Instance.UM.GetRandomMonsterIndexAndTier();
 
                 // The pool and enemyType take the monster index plus one.
-                temp[0] += 1;
+                indexAndTier[0] += 1;
 
-                e = GameManager.Instance.netherPool.GetNext(temp[0], temp[1]);
+                e = GameManager.Instance.netherPool.GetNext(indexAndTier[0], indexAndTier[1]);
 
-                e.enemyType = temp[0];
-                e.tier = temp[1];
+                e.enemyType = indexAndTier[0];
+                e.tier = indexAndTier[1];
             } else {
                 e = GameManager.Instance.netherPool.GetNext();
             }

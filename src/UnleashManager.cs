@@ -67,9 +67,9 @@ public class UnleashManager : SingletonObject<UnleashManager>
         int currTier = GetMonsterTierByType(type);
         currTier = Mathf.Clamp(currTier, -1, 1);
 
-        var value = GetMonsterFromType(type);
-        if (value != null)
-            return value.valuesChanges[++currTier];
+        var monster = GetMonsterFromType(type);
+        if (monster != null)
+            return monster.valuesChanges[++currTier];
         
         return 0;    
 
