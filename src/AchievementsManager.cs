@@ -43,11 +43,11 @@ public class AchievementsManager : Singleton<AchievementsManager>
     /// </summary>
     public void UnlockCombo(int combo)
     {
-        float unlockParam1 = Mathf.Clamp(100 * (float)combo / (float)10, 0, 100);
-        float unlockParam2 = Mathf.Clamp(100 * (float)combo / (float)50, 0, 100);
-        float unlockParam3 = Mathf.Clamp(100 * (float)combo / (float)100, 0, 100);
-        float unlockParam4 = Mathf.Clamp(100 * (float)combo / (float)200, 0, 100);
-        float unlockParam5 = Mathf.Clamp(100 * (float)combo / (float)500, 0, 100);
+        float unlockParam1 = Mathf.Clamp(100 * (float)combo / 10, 0, 100);
+        float unlockParam2 = Mathf.Clamp(100 * (float)combo / 50, 0, 100);
+        float unlockParam3 = Mathf.Clamp(100 * (float)combo / 100, 0, 100);
+        float unlockParam4 = Mathf.Clamp(100 * (float)combo / 200, 0, 100);
+        float unlockParam5 = Mathf.Clamp(100 * (float)combo / 500, 0, 100);
 
         ReportProgress(comboOneID, unlockParam1);
         ReportProgress(comboTwoID, unlockParam2);
@@ -61,11 +61,11 @@ public class AchievementsManager : Singleton<AchievementsManager>
     /// </summary>
     public void UnlockHighScore(int score)
     {
-        float unlockParam1 = Mathf.Clamp(100 * (float)score / (float)5000, 0, 100);
-        float unlockParam2 = Mathf.Clamp(100 * (float)score / (float)10000, 0, 100);
-        float unlockParam3 = Mathf.Clamp(100 * (float)score / (float)50000, 0, 100);
-        float unlockParam4 = Mathf.Clamp(100 * (float)score / (float)100000, 0, 100);
-        float unlockParam5 = Mathf.Clamp(100 * (float)score / (float)250000, 0, 100);
+        float unlockParam1 = Mathf.Clamp(100 * (float)score / 5000, 0, 100);
+        float unlockParam2 = Mathf.Clamp(100 * (float)score / 10000, 0, 100);
+        float unlockParam3 = Mathf.Clamp(100 * (float)score / 50000, 0, 100);
+        float unlockParam4 = Mathf.Clamp(100 * (float)score / 100000, 0, 100);
+        float unlockParam5 = Mathf.Clamp(100 * (float)score / 250000, 0, 100);
 
         ReportProgress(scoreOneID, unlockParam1);
         ReportProgress(scoreTwoID, unlockParam2);

@@ -195,7 +195,7 @@ public class SpawnManager : MonoBehaviour
     {
         // Integer Range excludes the max, giving types 0-6; e.g. type 4 (top and bottom) has 4/3+1
         // = 2 spawns.
-        int columnType = UnityEngine.Random.Range(0, (int)7);
+        int columnType = UnityEngine.Random.Range(0, 7);
 
         Column c;
         c.top = false;

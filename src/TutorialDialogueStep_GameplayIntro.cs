@@ -15,7 +15,7 @@ public class TutorialDialogueStep_GameplayIntro : SingletonObject<TutorialDialog
     {
         get
         {
-            return PlayerPrefs.GetInt("TutorialDialogueStep_GameplayIntro", 0) == 1 ? true : false;
+            return PlayerPrefs.GetInt("TutorialDialogueStep_GameplayIntro", 0) == 1;
         }
 
         private set
