@@ -155,7 +155,7 @@ public class ChestItemDisplay : MonoBehaviour
         // Refreshes every chest item, since a purchase can change the currency and what each item
         // can afford.
         ChestController.Instance.RefreshDisplay();
-        var vfx = Instantiate(vfxPrefab, transform);
+        Instantiate(vfxPrefab, transform);
     }
     void OnBuyButton()
     {

@@ -181,10 +181,8 @@ public class UnleashManager : SingletonObject<UnleashManager>
     public void ResetPlayerPrefs()
     {
         PlayerPrefs.SetInt(SPIRIT_BOTTLES, 0);
-        var v = Enum.GetValues(typeof(UNLEASH_MONSTER_TYPE));
-
         // Every enum value goes back to locked, and bottles to zero.
-        foreach (int value in v)
+        foreach (int value in Enum.GetValues(typeof(UNLEASH_MONSTER_TYPE)))
         {
             PlayerPrefs.SetInt(MONSTER_TIER + value.ToString(), -1);
         }
@@ -192,9 +190,7 @@ public class UnleashManager : SingletonObject<UnleashManager>
 
     public void UnlockAll()
     {
-        var v = Enum.GetValues(typeof(UNLEASH_MONSTER_TYPE));
-
-        foreach (int value in v)
+        foreach (int value in Enum.GetValues(typeof(UNLEASH_MONSTER_TYPE)))
         {
             PlayerPrefs.SetInt(MONSTER_TIER + value.ToString(), 2);
         }
