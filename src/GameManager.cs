@@ -60,7 +60,6 @@ public class GameManager : MonoBehaviour {
     private int combo;
     private int monstersToClear;
     private System.Collections.Generic.Queue<int> monstersToClearStorage = new System.Collections.Generic.Queue<int>();
-    private bool monstersToClearFlag;
     private GAME_STATE state;
     private int numNetherspawnNear;
     private bool isNetherPortalOut;
@@ -146,7 +145,6 @@ public class GameManager : MonoBehaviour {
         wavesCleared = 0;
         monstersToClear = 0;
         monstersToClearStorage.Clear();
-        monstersToClearFlag = false;
         isPaused = false;
         UpdateUi();
 
@@ -175,7 +173,6 @@ public class GameManager : MonoBehaviour {
         }
         else
         {
-            monstersToClearFlag = true;
             monstersToClearStorage.Enqueue(monstersSpawned);
         }
     }
@@ -391,9 +388,8 @@ public class GameManager : MonoBehaviour {
             wavesCleared++;
 
             playerManager.FlagNewWaveAnim(wavesCleared);
-            if (monstersToClearFlag) {
+            if (monstersToClearStorage.Count > 0) {
                 monstersToClear = monstersToClearStorage.Dequeue();
-                monstersToClearFlag = monstersToClearStorage.Count > 0;
                 playerManager.SetMaxMonsters(monstersToClear);
             }
 
